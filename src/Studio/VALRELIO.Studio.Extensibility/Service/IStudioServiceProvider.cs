@@ -1,0 +1,7 @@
+namespace VALRELIO.Studio.Extensibility.Service
+{
+    public interface IStudioServiceProvider
+    {
+        T[] GetService<T>();
+    }
+}
