@@ -404,6 +404,10 @@ namespace VALRELIO.Studio.Extensibility.Utils
             MethodInfo method = type.GetMethod("ByteArrayToHexString",
                                                BindingFlags.Static | BindingFlags.NonPublic);
 
+            if (method == null)
+            {// Mono 的 System.Web 中没有该方法
+                return BitConverter.ToString(buf).Replace("-", string.Empty);
+            }
             return (string)method.Invoke(null, new object[] { buf, startIndex });
         }
         #endregion
