@@ -62,7 +62,7 @@ namespace VALRELIO.Studio.Extensibility.Example
                 }
                 foreach (FileInfo file in tree.CheckedNodes)
                 {
-                    string destDir = Path.Combine((string)args[2], file.DirectoryName.Substring(webSiteDir.FullName.Length).TrimStart(Path.DirectorySeparatorChar));
+                    string destDir = Path.Combine((string)args[2], file.DirectoryName.Substring(webSiteDir.FullName.TrimEnd(Path.DirectorySeparatorChar).Length).TrimStart(Path.DirectorySeparatorChar));
                     FileUtils.CopyFile(file, destDir, null, (name, destFile) =>
                         StudioEnviroment.ExecuteOpenCommand(StudioOpenCmdNames.WriteOutputWindowPaneCmdName, name + " " + FileUtils.MD5File(destFile)));
                 }
