@@ -57,7 +57,7 @@ namespace VALRELIO.Studio.Extensibility.Service
         /// </summary>
         public static void UnRegistServiceProvider(IStudioServiceProvider serviceProvider)
         {
-            bool e = _serviceProviders.Remove(serviceProvider); 
+            _serviceProviders.Remove(serviceProvider);
         }
     }
 }
