@@ -134,10 +134,10 @@ namespace VALRELIO.Studio.Extensibility.Service
                     if (_services.ContainsKey(interfaceType))
                     {
                         IList<ServiceType> serviceList = _services[interfaceType];
-                        var toAddServiceType = new ServiceType(t, isSingleInstance);
-                        if (serviceList.Contains(toAddServiceType))
+                        var toRemoveServiceType = new ServiceType(t, isSingleInstance);
+                        if (serviceList.Contains(toRemoveServiceType))
                         {
-                            serviceList.Remove(toAddServiceType);
+                            serviceList.Remove(toRemoveServiceType);
                         }
                     }
                 }
