@@ -120,15 +120,15 @@ namespace VALRELIO.Studio.Extensibility.Controls
 
         public static void CheckChildNodes(TreeNode currNode)
         {
-            ChangeChildNoesCheckState(currNode, true);
+            ChangeChildNodesCheckState(currNode, true);
         }
 
         public static void UnCheckChildNodes(TreeNode currNode)
         {
-            ChangeChildNoesCheckState(currNode, false);
+            ChangeChildNodesCheckState(currNode, false);
         }
 
-        private static void ChangeChildNoesCheckState(TreeNode currNode, bool isChecked)
+        private static void ChangeChildNodesCheckState(TreeNode currNode, bool isChecked)
         {
             if (currNode.Nodes.Count > 0)
             {
