@@ -302,9 +302,9 @@ namespace VALRELIO.Studio.Extensibility.Utils
         {
             //基础系统级别的文件无需复制
             var systemFiles = new[] { "VALRELIO.Runtime.Biz.dll", "VALRELIO.Runtime.Metadata.dll" };
-            foreach (string tmpSystemFilie in systemFiles)
+            foreach (string systemFile in systemFiles)
             {
-                if (fileName.ToLower() == tmpSystemFilie.ToLower())
+                if (fileName.ToLower() == systemFile.ToLower())
                 {
                     return true;
                 }
