@@ -21,10 +21,10 @@ namespace VALRELIO.Studio.Extensibility
         /// <summary>
         /// 执行
         /// </summary>
-        /// <param name="metadaObjects">当前节点对象</param>
+        /// <param name="metadataObjects">当前节点对象</param>
         /// <param name="engine">引擎</param>
         /// <param name="args">当前节点上的其他信息</param>
-        void Execute(IRootMetadataObject[] metadaObjects, IMetadataEngine engine,params object[] args);
+        void Execute(IRootMetadataObject[] metadataObjects, IMetadataEngine engine,params object[] args);
 
         /// <summary>
         /// 向菜单中添加命令
